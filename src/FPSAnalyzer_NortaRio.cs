@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class FPSAnalyzer_NortaRio : MonoBehaviour {
+    private float timeA;
+    public int fps;
+    public int lastFPS;
+    public GUIStyle textStyle;
+    // Use this for initialization
+    private void Start () {
+        this.timeA = Time.timeSinceLevelLoad;
+        // Survives scene loads. Windows are timed with timeSinceLevelLoad.
+        Object.DontDestroyOnLoad(this);
+    }
+
+    // Update is called once per frame
+    private void Update () {
+        if (Time.timeSinceLevelLoad - this.timeA <= 1f) {
+            this.fps++;
+        } else {
+            // The +1 counts the frame that closes the window, so 59 counted frames report 60.
+            this.lastFPS = this.fps + 1;
+            this.timeA = Time.timeSinceLevelLoad;
+            this.fps = 0;
+        }
+    }
+    private void OnGUI () {
+        GUI.Label(new Rect(450f, 5f, 30f, 30f), string.Empty + this.lastFPS, this.textStyle);
+    }
+
+}
