@@ -92,7 +92,7 @@ public class weaponselectScript : MonoBehaviour
         creaturesobj = GameObject.FindGameObjectsWithTag("creatures");
 
 
-        GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("soundVol");
+        GetComponent<AudioSource>().volume = soundValue = PlayerPrefs.GetFloat("soundVol");
         musicObj.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("musicVol");
         musicObj.GetComponent<AudioSource>().Play();
          
@@ -194,8 +194,6 @@ public class weaponselectScript : MonoBehaviour
         }
         for (int i = 0; i < creaturesobj.Length; i++)
         {
-            // soundValue is never assigned here, so it keeps its default of 0 and this mutes the
-            // creatures every frame.
             creaturesobj[i].GetComponent<AudioSource>().volume =soundValue;
         }
 
