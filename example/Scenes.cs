@@ -54,8 +54,14 @@ public static partial class Scenes
 	static AnimationClip Anim (string name) => new AnimationClip { name = name };
 
 	/// <summary>Levels 1 to 5 under the panel, the lock overlay as child 0 of 2 to 5; the buttons 2 to 5 are returned.</summary>
-	static GameObject[] Levels (Transform panel, Action onClick) =>
-		Enumerable.Range (1, 5).Select (n => Btn ("level" + n, panel, onClick)).Select (b => { if (b.name != "level1") Img ("lock", b.transform); return b; }).Skip (1).ToArray ();
+	static GameObject[] Levels (Transform panel, Action onClick)
+	{
+		Btn ("level1", panel, onClick);
+		GameObject[] locked = Enumerable.Range (2, 4).Select (n => Btn ("level" + n, panel, onClick)).ToArray ();
+		foreach (GameObject b in locked)
+			Img ("lock", b.transform);
+		return locked;
+	}
 
 	static GameObject ObjectivePanel (Transform parent)
 	{

@@ -54,7 +54,11 @@ namespace UnityEngine
 			Engine.loads.Add (op);
 			return op;
 		}
-		public static void Quit () => Engine.quit = true;
+		public static void Quit ()
+		{
+			Console.WriteLine ("[quit]");
+			Engine.quit = true;
+		}
 		public static void OpenURL (string url) => Console.WriteLine ("[open] " + url);
 	}
 
