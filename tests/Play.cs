@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -20,7 +21,30 @@ public abstract class Play
 	{
 		foreach (var (field, value) in statics)
 			field.SetValue (null, value);
+		Console.SetOut (output);
 		Host.Start (Path.GetTempFileName ());
+	}
+
+	readonly StringWriter output = new StringWriter ();
+
+	/// <summary>What the game has printed since the last call.</summary>
+	protected string Printed ()
+	{
+		string s = output.ToString ();
+		output.GetStringBuilder ().Clear ();
+		return s;
+	}
+
+	protected static bool Shown (string name) => Find (name) != null;
+
+	protected static T Get<T> (string name) => Find (name).GetComponent<T> ();
+
+	/// <summary>Unlocks mission m, chooses it on the menu's level panel and waits out the intro.</summary>
+	protected static void Mission (int m)
+	{
+		for (int i = 1; i < m; i++)
+			PlayerPrefs.SetString ("Level" + i + "Clear", "true");
+		Do ("click levels", "click level" + m, "click start", "wait 8.5");
 	}
 
 	protected static void Do (params string[] commands)
