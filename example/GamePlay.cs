@@ -108,7 +108,7 @@ public static partial class Scenes
 		// The intro: the demo camera on its waypoints until fader hands over to the player and gui.
 		GameObject demo = Obj ("demoCamera", null, "Untagged", true, typeof (Camera), typeof (CamMovement));
 		demo.GetComponent<CamMovement> ().strTag = "camWaypoint";
-		Waypoints ("camWaypoint", demo, Ahead (1, 40, 30, 8), Ahead (1, 0, 40, 8), Ahead (1, -40, 30, 8));
+		Waypoints ("camWaypoint", demo, Ahead (1, 0, 20, 8));
 		fader f = Obj ("fader").AddComponent<fader> ();
 		f.FadeImg = Img ("fade", canvas);
 		f.FadeImg.color = Color.black;
@@ -122,10 +122,10 @@ public static partial class Scenes
 		// The world: creatures, a follower, a bridge to look down at.
 		GameObject bat = Obj ("bat", null, "Untagged", true, typeof (AIScriptBat));
 		bat.GetComponent<AIScriptBat> ().strTag = "batWaypoint";
-		Waypoints ("batWaypoint", bat, Ahead (1, 60, 20, 6), Ahead (1, 90, 30, 6), Ahead (1, 120, 20, 6));
+		Waypoints ("batWaypoint", bat, Ahead (1, 90, 25, 6));
 		GameObject dragon = Obj ("dragon", null, "Untagged", true, typeof (AIScriptRD));
 		dragon.GetComponent<AIScriptRD> ().strTag = "dragonWaypoint";
-		Waypoints ("dragonWaypoint", dragon, Ahead (3, -30, 40, 15), Ahead (3, 0, 60, 15), Ahead (3, 30, 40, 15));
+		Waypoints ("dragonWaypoint", dragon, Ahead (3, 0, 50, 15));
 		Obj ("creature", null, "creatures", true, typeof (AudioSource), typeof (moveTowards)).transform.position = Ahead (1, -90, 8);
 		Obj ("follower", null, "Untagged", true, typeof (SmoothFollowCSharp)).GetComponent<SmoothFollowCSharp> ().target = player.transform;
 		GameObject bridge = Obj ("bridge", null, "bridges", true, typeof (Collider));
@@ -134,17 +134,18 @@ public static partial class Scenes
 		Obj ("rewardedVideo").AddComponent<rewardedVideo> ();
 	}
 
-	/// <summary>Waypoints tagged for a walker, indexed in order, the walker at the first one facing the second.</summary>
-	static void Waypoints (string tag, GameObject walker, params Vector3[] points)
+	/// <summary>Three waypoints tagged for a walker, indexed in order round a circle of 6 units, the walker
+	/// at the first one facing the second.</summary>
+	static void Waypoints (string tag, GameObject walker, Vector3 centre)
 	{
-		for (int i = 0; i < points.Length; i++)
+		for (int i = 0; i < 3; i++)
 		{
 			GameObject point = Obj (tag + i, null, tag, true, typeof (WaypointScript));
 			point.GetComponent<WaypointScript> ().index = i;
-			point.transform.position = points[i];
+			point.transform.position = centre + Quaternion.Euler (0, i * 120, 0) * new Vector3 (0, 0, 6);
 		}
-		walker.transform.position = points[0];
-		walker.transform.LookAt (points[1]);
+		walker.transform.position = GameObject.Find (tag + "0").transform.position;
+		walker.transform.LookAt (GameObject.Find (tag + "1").transform.position);
 	}
 
 	/// <summary>A mission's group, inactive until GameManager starts that mission: archers 26 and warriors 24 units

@@ -99,4 +99,15 @@ public class MenuTests : Play
 		Do ("key Escape");
 		Assert.True (Engine.quit);
 	}
+
+	[Fact]
+	public void MistypedCommandsSaySoAndPlayGoesOn ()
+	{
+		Do ("fly", "click nothing", "slider musicSlider x", "click music");
+		string printed = Printed ();
+		Assert.Contains ("unknown command: fly", printed);
+		Assert.Contains ("no active button named nothing", printed);
+		Assert.Contains ("cannot do: slider musicSlider x", printed);
+		Assert.True (Shown ("musicSlider"));
+	}
 }

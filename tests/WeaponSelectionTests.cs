@@ -16,8 +16,10 @@ public class WeaponSelectionTests : Play
 	[Fact]
 	public void ChoosingAWeaponSavesItAndHighlightsIt ()
 	{
+		PlayerPrefs.SetFloat ("soundVol", 0.5f);
 		Shop (1234);
 		Assert.Equal ("$1234", Get<Text> ("cash").text);
+		Assert.Equal (0.5f, Get<AudioSource> ("creature").volume);
 		foreach (var (gun, number) in new[] { ("ak47", 5), ("mp5", 4), ("m1911", 2) })
 		{
 			Do ("click " + gun);
