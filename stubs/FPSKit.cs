@@ -1,6 +1,7 @@
 // Working replacement for the FPS controller kit (only the members the game calls): the held gun fires
 // rounds through the screen centre while GameManager.canShoot is set, spends and saves its bullets,
 // asks for a reload when a magazine is spent; the player's weapons switch through the guns owned.
+using System.Linq;
 using UnityEngine;
 
 public static class FPSPlayer
@@ -49,14 +50,13 @@ public class WeaponBehavior : MonoBehaviour
 		}
 		if (inMagazine == 0)
 			GameManager.showreloadbtn = true;
-		RaycastHit hit;
-		if (Physics.Raycast (Camera.main.ViewportPointToRay (new Vector3 (0.5f, 0.5f, 0)), out hit, range))
-		{
-			if (hit.collider.tag == "archer")
-				hit.collider.GetComponent<EnemyAI> ().death ();
-			else if (hit.collider.tag == "warrior")
-				hit.collider.GetComponent<warriorsAI> ().death ();
-		}
+		// A round flies past arrows in the air and stops at the first thing else on its line.
+		RaycastHit hit = Physics.RaycastAll (Camera.main.ViewportPointToRay (new Vector3 (0.5f, 0.5f, 0)), range)
+			.Where (h => !h.collider.GetComponent<arrowAttack> ()).OrderBy (h => h.distance).FirstOrDefault ();
+		if (hit.collider && hit.collider.tag == "archer")
+			hit.collider.GetComponent<EnemyAI> ().death ();
+		else if (hit.collider && hit.collider.tag == "warrior")
+			hit.collider.GetComponent<warriorsAI> ().death ();
 	}
 
 	public void reloadfunx ()

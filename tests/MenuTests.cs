@@ -45,8 +45,9 @@ public class MenuTests : Play
 		Do ("click no");
 		Assert.True (Shown ("mainmenuPanel"));
 		Assert.False (Shown ("quitPanel") || Engine.quit);
+		Host.Start (PlayerPrefs.path);
 		Do ("key Escape", "click yes");
-		Assert.True (Engine.quit);
+		Assert.Contains ("[quit]", Printed ());
 	}
 
 	[Fact]

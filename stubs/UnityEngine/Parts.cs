@@ -152,19 +152,26 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		/// <summary>The nearest collider that the ray enters within maxDistance; one it starts inside is passed over.</summary>
+		/// <summary>The nearest collider that the ray enters within maxDistance.</summary>
 		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
-			hitInfo = new RaycastHit { distance = float.MaxValue };
+			hitInfo = RaycastAll (ray, maxDistance).OrderBy (h => h.distance).FirstOrDefault ();
+			return hitInfo.collider != null;
+		}
+
+		/// <summary>Every collider that the ray enters within maxDistance; one it starts inside is passed over.</summary>
+		public static RaycastHit[] RaycastAll (Ray ray, float maxDistance)
+		{
+			List<RaycastHit> hits = new List<RaycastHit> ();
 			foreach (Collider c in Engine.Live ().SelectMany (g => g.components.OfType<Collider> ()))
 			{
 				Vector3 oc = ray.origin - c.transform.position;
 				float b = Vector3.Dot (oc, ray.direction), k = oc.sqrMagnitude - c.radius * c.radius, disc = b * b - k;
 				float t = -b - MathF.Sqrt (Math.Max (0, disc));
-				if (k > 0 && disc >= 0 && t >= 0 && t <= maxDistance && t < hitInfo.distance)
-					hitInfo = new RaycastHit { collider = c, point = ray.origin + ray.direction * t, distance = t };
+				if (k > 0 && disc >= 0 && t >= 0 && t <= maxDistance)
+					hits.Add (new RaycastHit { collider = c, point = ray.origin + ray.direction * t, distance = t });
 			}
-			return hitInfo.collider != null;
+			return hits.ToArray ();
 		}
 	}
 
