@@ -71,7 +71,8 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance (type, true);
 			c.gameObject = this;
 			components.Add (c);
-			Engine.Activated (this);
+			if (c is MonoBehaviour b && !Engine.building && activeInHierarchy)
+				Engine.Wake (b);
 			return c;
 		}
 
