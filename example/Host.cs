@@ -72,7 +72,7 @@ public static class Host
 					break;
 			}
 		}
-		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+		catch (Exception e)
 		{
 			Console.WriteLine ("cannot do: " + line + " (" + e.Message + ")");
 		}

@@ -56,6 +56,8 @@ public class GamePlayTests : Play
 		Assert.Equal (15, Find ("MainCamera").transform.localEulerAngles.y, 1);
 		Do (Fire + " 0.3", "wait 0.2");
 		Assert.Equal ("5/7", Counter);
+		Do ("drag 0 -1000");
+		Assert.Equal (60, Find ("MainCamera").transform.localEulerAngles.x, 1);
 	}
 
 	[Fact]
@@ -65,15 +67,18 @@ public class GamePlayTests : Play
 		PlayerPrefs.SetInt ("weaponNum", 5);
 		PlayerPrefs.SetInt ("ak47bullets", 0);
 		Mission (1);
-		Do (Fire);
+		// The Shoot that a held finger queues comes 0.2 s later and opens the panel again.
+		Do (Fire, "wait 0.3");
 		Assert.True (Shown ("rewardedVideoPanel") && GameManager.isShop);
-		Do ("click close");
+		Do ("key Escape");
+		Assert.False (Shown ("rewardedVideoPanel") || Shown ("pausePanel"));
+		Do (Fire, "wait 0.3", "click close");
 		Assert.False (Shown ("rewardedVideoPanel") || GameManager.isShop);
-		Do (Fire, "click watchvideo");
+		Do (Fire, "wait 0.3", "click watchvideo");
 		Assert.False (Shown ("rewardedVideoPanel"));
 		Assert.Equal ((30, 30), (PlayerPrefs.GetInt ("ak47bullets"), WeaponBehavior.selfinstance.bulletsLeft));
 		PlayerPrefs.SetInt ("ak47bullets", 0);
-		Do ("click pause", "click restart", "wait 8.5", Fire, "click pistol");
+		Do ("click pause", "click restart", "wait 8.5", Fire, "wait 0.3", "click pistol");
 		Assert.True (Shown ("M1911") && !Shown ("AK47") && !Shown ("rewardedVideoPanel"));
 		Assert.Equal (2, PlayerPrefs.GetInt ("weaponNum"));
 	}
