@@ -172,6 +172,8 @@ public class GamePlayTests : Play
 		Do ("wait 1.3");
 		Assert.Contains ("[ad] interstitial", Printed ());
 		Assert.Equal ("GamePlay", Application.loadedLevelName);
+		Do ("wait 8.5", "drag 75 0");
+		Assert.Equal (15, Find ("MainCamera").transform.localEulerAngles.y, 1);
 	}
 
 	[Fact]
