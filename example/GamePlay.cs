@@ -36,8 +36,8 @@ public static partial class Scenes
 		cam.GetComponent<RadarSystem> ().enabled = false;
 		walknstop look = cam.GetComponent<walknstop> ();
 		look.cam = cam;
-		look.myPlane = Img ("plane1", canvas, null, false).gameObject;
-		look.myPlane2 = Img ("plane2", canvas, null, false).gameObject;
+		look.myPlane = Img ("plane1", canvas, false).gameObject;
+		look.myPlane2 = Img ("plane2", canvas, false).gameObject;
 		GameObject hands = Obj ("weapons", player.transform, "Untagged", false);
 		GameObject[] guns = new[] { "M1911", "MP5", "AK47" }.Select (n => Obj (n, hands.transform, "gun", true, typeof (WeaponBehavior))).ToArray ();
 		player.GetComponent<PlayerWeapons> ().guns = guns;

@@ -27,18 +27,13 @@ public static partial class Scenes
 
 	static GameObject Ui (string name, Transform parent, bool active = true) => Obj (name, parent, "Untagged", active, typeof (RectTransform));
 
-	static Image Img (string name, Transform parent, Sprite sprite = null, bool active = true)
-	{
-		Image image = Ui (name, parent, active).AddComponent<Image> ();
-		image.sprite = sprite;
-		return image;
-	}
+	static Image Img (string name, Transform parent, bool active = true) => Ui (name, parent, active).AddComponent<Image> ();
 
 	static Text Txt (string name, Transform parent) => Ui (name, parent).AddComponent<Text> ();
 
 	static GameObject Btn (string name, Transform parent, Action onClick, bool active = true)
 	{
-		GameObject g = Img (name, parent, null, active).gameObject;
+		GameObject g = Img (name, parent, active).gameObject;
 		g.AddComponent<Button> ().onClick = onClick;
 		return g;
 	}
@@ -160,7 +155,7 @@ public static partial class Scenes
 		}
 		Img ("price", w.missileObj.transform);
 		foreach (GameObject gun in new[] { w.m1911, w.ak47, w.mp5, w.missileObj })
-			Img ("highlight", gun.transform, null, false);
+			Img ("highlight", gun.transform, false);
 		w.nextbtn = Btn ("next", weapons, w.LevelSelectftn);
 
 		w.levelPanel = Ui ("levelPanel", canvas, false);

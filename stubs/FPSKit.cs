@@ -27,7 +27,7 @@ public class WeaponBehavior : MonoBehaviour
 	void Awake ()
 	{
 		resetbullet ();
-		inMagazine = pistol ? magazineSize : System.Math.Min (bulletsLeft, magazineSize);
+		reloadfunx ();
 	}
 
 	void OnEnable ()
