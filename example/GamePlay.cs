@@ -126,7 +126,7 @@ public static partial class Scenes
 		GameObject dragon = Obj ("dragon", null, "Untagged", true, typeof (AIScriptRD));
 		dragon.GetComponent<AIScriptRD> ().strTag = "dragonWaypoint";
 		Waypoints ("dragonWaypoint", dragon, Ahead (3, 0, 50, 15));
-		Obj ("creature", null, "creatures", true, typeof (AudioSource), typeof (moveTowards)).transform.position = Ahead (1, -90, 8);
+		Obj ("creature", null, "creatures", true, typeof (AudioSource), typeof (moveTowards)).transform.position = Ahead (1, -90, 4.5f);
 		Obj ("follower", null, "Untagged", true, typeof (SmoothFollowCSharp)).GetComponent<SmoothFollowCSharp> ().target = player.transform;
 		GameObject bridge = Obj ("bridge", null, "bridges", true, typeof (Collider));
 		bridge.transform.position = Ahead (1, 0, 2, -1);

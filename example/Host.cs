@@ -29,13 +29,16 @@ public static class Host
 					break;
 				case "click":
 					Button button = Active<Button> (w[1]);
-					EventSystem.current.currentSelectedGameObject = button.gameObject;
-					button.onClick?.Invoke ();
-					Frame ();
+					Frame (() =>
+					{
+						EventSystem.current.currentSelectedGameObject = button.gameObject;
+						button.onClick?.Invoke ();
+					});
 					break;
 				case "slider":
-					Active<Slider> (w[1]).value = Number (w[2]);
-					Frame ();
+					Slider slider = Active<Slider> (w[1]);
+					float value = Number (w[2]);
+					Frame (() => slider.value = value);
 					break;
 				case "key":
 					Input.keysDown.Add (w[1]);
@@ -90,9 +93,9 @@ public static class Host
 		Frame ();
 	}
 
-	static void Frame ()
+	static void Frame (Action input = null)
 	{
-		Engine.Frame ();
+		Engine.Frame (input);
 		Input.Clear ();
 	}
 

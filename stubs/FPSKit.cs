@@ -1,6 +1,6 @@
 // Working replacement for the FPS controller kit (only the members the game calls): the held gun fires
 // rounds through the screen centre while GameManager.canShoot is set, spends and saves its bullets,
-// asks for a reload when a magazine is spent; the player's weapons switch through the guns owned.
+// offers a reload while its magazine is empty and bullets are left; the player's weapons switch through the guns owned.
 using System.Linq;
 using UnityEngine;
 
@@ -37,6 +37,9 @@ public class WeaponBehavior : MonoBehaviour
 
 	void Update ()
 	{
+		// An empty magazine with bullets left, spent or not, offers a reload.
+		if (inMagazine == 0 && bulletsLeft > 0)
+			GameManager.showreloadbtn = true;
 		FPSPlayer.fire = GameManager.canShoot && inMagazine > 0;
 		if (!FPSPlayer.fire || Time.time < nextShot)
 			return;
@@ -48,8 +51,6 @@ public class WeaponBehavior : MonoBehaviour
 			PlayerPrefs.SetInt (bulletsKey, bulletsLeft);
 			PlayerPrefs.Save ();
 		}
-		if (inMagazine == 0)
-			GameManager.showreloadbtn = true;
 		// A round flies past arrows in the air and stops at the first thing else on its line.
 		RaycastHit hit = Physics.RaycastAll (Camera.main.ViewportPointToRay (new Vector3 (0.5f, 0.5f, 0)), range)
 			.Where (h => !h.collider.GetComponent<arrowAttack> ()).OrderBy (h => h.distance).FirstOrDefault ();

@@ -77,6 +77,9 @@ public class GamePlayTests : Play
 		Do (Fire, "wait 0.3", "click watchvideo");
 		Assert.False (Shown ("rewardedVideoPanel"));
 		Assert.Equal ((30, 30), (PlayerPrefs.GetInt ("ak47bullets"), WeaponBehavior.selfinstance.bulletsLeft));
+		// The magazine that the mission began with was empty: the new bullets come in with a reload.
+		Do (Reload, Fire + " 0.3");
+		Assert.Equal ("6/7", Counter);
 		PlayerPrefs.SetInt ("ak47bullets", 0);
 		Do ("click pause", "click restart", "wait 8.5", Fire, "wait 0.3", "click pistol");
 		Assert.True (Shown ("M1911") && !Shown ("AK47") && !Shown ("rewardedVideoPanel"));
@@ -121,6 +124,18 @@ public class GamePlayTests : Play
 		Assert.Equal ("4", Get<Text> ("usedMissiles").text);
 		Do (Fire);
 		Assert.True (Shown ("M1911") && !Shown ("missileLauncher"));
+	}
+
+	[Fact]
+	public void AMissileAtAWarriorInReachBlasts ()
+	{
+		PlayerPrefs.SetInt ("missile", 3);
+		Mission (5);
+		Do ("wait 5");
+		Printed ();
+		Do (Missile, Missile, "wait 0.5");
+		Assert.DoesNotContain ("error", Printed ());
+		Assert.Equal ("12/23", Counter);
 	}
 
 	[Fact]

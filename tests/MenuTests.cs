@@ -7,6 +7,9 @@ public class MenuTests : Play
 	[Fact]
 	public void SlidersSetAndSaveVolumes ()
 	{
+		// The menu's Start has run before the first click: a second click closes the slider.
+		Do ("click music", "click music");
+		Assert.False (Shown ("musicSlider"));
 		Do ("click music");
 		Assert.True (Shown ("musicSlider"));
 		Do ("slider musicSlider 0.456");

@@ -73,12 +73,9 @@ public class WorldTests : Play
 	[Fact]
 	public void CreatureApproachesAndFollowerFollows ()
 	{
-		Mission (1);
+		Do ("click levels", "click level1", "click start", "wait 1");
 		GameObject creature = Find ("creature");
-		Assert.Equal (8, ToPlayer (creature), 2);
-		creature.transform.position = Scenes.Ahead (1, -90, 4);
-		Do ("wait 1");
-		Assert.Equal (2, ToPlayer (creature), 1);
+		Assert.Equal (2.7, ToPlayer (creature), 1);
 		Assert.Equal (Quaternion.LookRotation (Find ("Player").transform.position - creature.transform.position).eulerAngles.y, creature.transform.eulerAngles.y, 0);
 		Assert.Equal (Find ("Player").transform.position, Find ("follower").transform.position);
 	}

@@ -260,9 +260,11 @@ namespace UnityEngine.UI
 		public Image image => GetComponent<Image> ();
 	}
 
+	/// <summary>Keeps its value between 0 and 1, a slider's minimum and maximum unless set.</summary>
 	public class Slider : Behaviour
 	{
-		public float value;
+		float current;
+		public float value { get => current; set => current = Math.Clamp (value, 0f, 1f); }
 	}
 }
 
