@@ -7,19 +7,19 @@ public class FPSAnalyzer_NortaRio : MonoBehaviour {
     public GUIStyle textStyle;
     // Use this for initialization
     private void Start () {
-        this.timeA = Time.timeSinceLevelLoad;
-        // Survives scene loads. Windows are timed with timeSinceLevelLoad.
+        this.timeA = Time.time;
+        // Survives scene loads, so its windows are timed with Time.time, which does not restart at a load.
         Object.DontDestroyOnLoad(this);
     }
 
     // Update is called once per frame
     private void Update () {
-        if (Time.timeSinceLevelLoad - this.timeA <= 1f) {
+        if (Time.time - this.timeA <= 1f) {
             this.fps++;
         } else {
             // The +1 counts the frame that closes the window, so 59 counted frames report 60.
             this.lastFPS = this.fps + 1;
-            this.timeA = Time.timeSinceLevelLoad;
+            this.timeA = Time.time;
             this.fps = 0;
         }
     }

@@ -324,6 +324,7 @@ public class MainMenuScript : MonoBehaviour
 
 	private void Selectweaponscene()
 	{
+		weaponselectScript.weaponselection = true;
 		StartCoroutine(LoadALevel("weaponSelection"));
 	}
 

@@ -471,6 +471,7 @@ public class weaponselectScript : MonoBehaviour
         {
             splashpanel.SetActive(true);
             loading_barnew.SetActive(true);
+            loading = true;
             // Started by string name so it could be stopped by that name. Splash waits 5 s, shows
             // an interstitial, then waits 1 s before loading.
             StartCoroutine("showAdCoroutine");

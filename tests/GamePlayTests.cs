@@ -182,10 +182,11 @@ public class GamePlayTests : Play
 		Do ("click next", "wait 0.04");
 		Assert.Equal ("weaponSelection", Application.loadedLevelName);
 		Assert.True (Shown ("levelPanel"));
-		Do ("click start", "wait 4.9");
-		Assert.True (Shown ("splashpanel"));
+		// While the splash shows, back does nothing and a second start loads nothing more.
+		Do ("click start", "click start", "key Escape", "wait 4.8");
+		Assert.True (Shown ("splashpanel") && Shown ("levelPanel"));
 		Do ("wait 1.3");
-		Assert.Contains ("[ad] interstitial", Printed ());
+		Assert.Single (Printed ().Split ('\n'), l => l.Contains ("[ad] interstitial"));
 		Assert.Equal ("GamePlay", Application.loadedLevelName);
 		Do ("wait 8.5", "drag 75 0");
 		Assert.Equal (15, Find ("MainCamera").transform.localEulerAngles.y, 1);

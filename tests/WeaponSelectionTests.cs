@@ -98,6 +98,9 @@ public class WeaponSelectionTests : Play
 	public void BackGoesFromLevelsToWeaponsToMenu ()
 	{
 		Shop ();
+		Do ("key Escape");
+		Assert.Equal ("Menu", Application.loadedLevelName);
+		Shop ();
 		Do ("click m1911", "click next", "key Escape");
 		Assert.True (Shown ("weaponPanel"));
 		Assert.False (Shown ("levelPanel"));

@@ -104,9 +104,13 @@ public class WorldTests : Play
 	{
 		Do ("wait 1.1");
 		Assert.Equal (new[] { "31" }, GUI.labels);
-		Do ("click play", "wait 8");
+		Do ("click play", "wait 6.5");
 		Assert.Equal ("weaponSelection", Application.loadedLevelName);
-		Assert.Equal (new[] { "31" }, GUI.labels);
+		for (int i = 0; i < 18; i++)
+		{
+			Do ("wait 0.5");
+			Assert.InRange (int.Parse (GUI.labels.Single ()), 30, 31);
+		}
 	}
 
 	[Fact]
