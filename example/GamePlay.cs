@@ -21,7 +21,7 @@ public static partial class Scenes
 	};
 
 	/// <summary>A point dist units from a mission's start, turned by offset degrees from the way the player faces.</summary>
-	public static Vector3 Ahead (int mission, float offset, float dist, float height = 0)
+	static Vector3 Ahead (int mission, float offset, float dist, float height = 0)
 	{
 		var (at, yaw) = starts[Math.Max (0, mission - 2)];
 		return at + Quaternion.Euler (0, yaw + offset, 0) * new Vector3 (0, height, dist);
