@@ -80,6 +80,8 @@ public class EnemyAI : MonoBehaviour
 		else
 		{
 			stayidle();
+			if(navAgent)
+				navAgent.Stop();
 		}
 	}
 
@@ -127,6 +129,7 @@ public class EnemyAI : MonoBehaviour
 		// retried.
 		if(deathbool || GameManager.isPause || GameManager.levelfail || GameManager.levelclear || GameManager.isShop)
 			return;
+		moveArrow = false;
 		arrow = Instantiate(arrowprefab,transform.position,transform.rotation)as GameObject;
 		// Spawned at the child's origin with zero local rotation, then aimed at target.
 		arrow.transform.parent = transform.FindChild("skeleton_archer_arrow");
@@ -144,7 +147,7 @@ public class EnemyAI : MonoBehaviour
 	{
 		if(deathbool || GameManager.isPause || GameManager.levelfail || GameManager.levelclear || GameManager.isShop)
 			return;
-		// The moveArrow check keeps the release sound to a single play.
+		// The moveArrow check keeps the release sound to a single play for each arrow.
 		if(!moveArrow)
 		{
 			audiosource.PlayOneShot(arrowRelease, 2F);

@@ -232,7 +232,7 @@ public class GameManager : MonoBehaviour
 		{
 				if(missileControl.activeInHierarchy)
 				{
-					if (Input.GetKey("f"))
+					if (Input.GetKeyDown("f"))
 					{
 						shootMissile ();
 					}

@@ -186,13 +186,13 @@ public class MainMenuScript : MonoBehaviour
 			}
 		}
 		// The quit prompt takes priority. The main menu is shown only when neither selection panel
-		// is open.
+		// is open and play has not been pressed.
 		if (isQuit)
 		{
 			quitPanel.SetActive(true);
 			mainmenuPanel.SetActive(false);
 		}
-		else if (!levelselection && !weaponselection)
+		else if (!levelselection && !weaponselection && !isPlay)
 		{
 			quitPanel.SetActive(false);
 			mainmenuPanel.SetActive(true);

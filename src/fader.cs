@@ -108,7 +108,8 @@ public class fader : MonoBehaviour {
 			// The scene is no longer starting.
 			sceneStarting = false;
 		}
-		Invoke ("fadeblackftn", 4);
+		if (!IsInvoking ("fadeblackftn"))
+			Invoke ("fadeblackftn", 4);
 	}
 
 	void fadeblackftn()

@@ -275,9 +275,8 @@ public class weaponselectScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Uses separate ifs rather than one chain. An unowned ak47/mp5 is bought before any missile
-    /// check, and with missile mode on the last block can call buyfunx a second time in the same
-    /// click.
+    /// Uses separate ifs rather than one chain. With missile mode on, only the last block runs and
+    /// buys the missiles.
     /// </summary>
     public void LevelSelectftn()
     {
@@ -286,14 +285,14 @@ public class weaponselectScript : MonoBehaviour
             gotoLevelSelection();
             print("m1911");
         }
-        // The owned-weapon branches require missile mode off; the buy branches do not.
+        // The owned-weapon and buy branches require missile mode off.
         if (PlayerPrefs.GetInt("weaponNum") == 5&&PlayerPrefs.GetString("ak47Equip")=="true" && missilecliked==false)
         {
             gotoLevelSelection();
             print("ak47");
         }
 
-        else if(PlayerPrefs.GetInt("weaponNum") == 5 && PlayerPrefs.GetString("ak47Equip") != "true" )
+        else if(PlayerPrefs.GetInt("weaponNum") == 5 && PlayerPrefs.GetString("ak47Equip") != "true" && missilecliked==false)
         {
             buyfunx();
             print("buy ak47");
@@ -305,7 +304,7 @@ public class weaponselectScript : MonoBehaviour
             print("mp5");
         }
 
-        else if(PlayerPrefs.GetInt("weaponNum") == 4 && PlayerPrefs.GetString("mp5Equip") != "true")
+        else if(PlayerPrefs.GetInt("weaponNum") == 4 && PlayerPrefs.GetString("mp5Equip") != "true" && missilecliked == false)
         {
             buyfunx();
             print("buy mp5");
@@ -319,16 +318,16 @@ public class weaponselectScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Prices: ak47 10000, mp5 20000, missiles 8000. weaponNum is checked before missilecliked, so
-    /// if an ak47 or mp5 is the saved weapon, that weapon is what gets bought even in missile mode.
+    /// Prices: ak47 10000, mp5 20000, missiles 8000. In missile mode the missiles are bought, whatever
+    /// the saved weapon.
     /// </summary>
     public void buyfunx()
     {
-        if (PlayerPrefs.GetInt("weaponNum") == 5)
+        if (PlayerPrefs.GetInt("weaponNum") == 5 && missilecliked == false)
         {
             price = 10000;
         }
-        else if (PlayerPrefs.GetInt("weaponNum") == 4)
+        else if (PlayerPrefs.GetInt("weaponNum") == 4 && missilecliked == false)
         {
             price = 20000;
         }
@@ -343,12 +342,12 @@ public class weaponselectScript : MonoBehaviour
             remainingcash = PlayerPrefs.GetInt("cashEarned") - price;
             PlayerPrefs.SetInt("cashEarned", remainingcash);
             PlayerPrefs.Save();
-            if (PlayerPrefs.GetInt("weaponNum") == 5)
+            if (PlayerPrefs.GetInt("weaponNum") == 5 && missilecliked == false)
             {
                 PlayerPrefs.SetString("ak47Equip", "true");
                 PlayerPrefs.Save();
             }
-            else if (PlayerPrefs.GetInt("weaponNum") == 4)
+            else if (PlayerPrefs.GetInt("weaponNum") == 4 && missilecliked == false)
             {
                 PlayerPrefs.SetString("mp5Equip", "true");
                 PlayerPrefs.Save();

@@ -30,6 +30,7 @@ public class MenuTests : Play
 	{
 		Do ("click play", "wait 4.9");
 		Assert.True (Shown ("splashScreen"));
+		Assert.False (Shown ("mainmenuPanel"));
 		Assert.DoesNotContain ("interstitial", Printed ());
 		Do ("wait 0.2");
 		Assert.Contains ("[ad] interstitial", Printed ());

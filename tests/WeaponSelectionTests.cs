@@ -35,22 +35,26 @@ public class WeaponSelectionTests : Play
 	public void NextBuysWhatCashCoversElseOpensTheCashPanel ()
 	{
 		Shop (28000);
+		// The rocket after an unowned gun buys the missiles alone, once.
+		Do ("click ak47", "click rocket", "click next");
+		Assert.Equal ((3, 20000, ""), (PlayerPrefs.GetInt ("missile"), PlayerPrefs.GetInt ("cashEarned"), PlayerPrefs.GetString ("ak47Equip")));
 		Do ("click ak47", "click next");
-		Assert.Equal (("true", 18000), (PlayerPrefs.GetString ("ak47Equip"), PlayerPrefs.GetInt ("cashEarned")));
+		Assert.Equal (("true", 10000), (PlayerPrefs.GetString ("ak47Equip"), PlayerPrefs.GetInt ("cashEarned")));
 		Assert.Equal ("equipped", Find ("ak47").transform.GetChild (1).GetComponent<Image> ().sprite.name);
 		Assert.True (Shown ("weaponPanel"));
-		Do ("click m1911", "click rocket", "click next");
-		Assert.Equal ((3, 10000), (PlayerPrefs.GetInt ("missile"), PlayerPrefs.GetInt ("cashEarned")));
+		PlayerPrefs.SetInt ("missile", 0);
+		Do ("click rocket", "click next");
+		Assert.Equal ((3, 2000), (PlayerPrefs.GetInt ("missile"), PlayerPrefs.GetInt ("cashEarned")));
 		Do ("click mp5", "click next");
 		Assert.True (Shown ("insufficientPanel"));
-		Assert.Equal ((10000, ""), (PlayerPrefs.GetInt ("cashEarned"), PlayerPrefs.GetString ("mp5Equip")));
+		Assert.Equal ((2000, ""), (PlayerPrefs.GetInt ("cashEarned"), PlayerPrefs.GetString ("mp5Equip")));
 		Do ("key Escape");
 		Assert.False (Shown ("insufficientPanel"));
 		Do ("click next", "click close");
 		Assert.False (Shown ("insufficientPanel"));
 		Do ("click ak47", "click next");
 		Assert.True (Shown ("levelPanel"));
-		Assert.Equal (10000, PlayerPrefs.GetInt ("cashEarned"));
+		Assert.Equal (2000, PlayerPrefs.GetInt ("cashEarned"));
 	}
 
 	[Fact]

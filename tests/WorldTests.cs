@@ -32,6 +32,11 @@ public class WorldTests : Play
 		Do ("wait 0.2");
 		Assert.Equal (50, PlayerPrefs.GetInt ("cashEarned"));
 		Assert.Equal ("death", archers[0].GetComponent<Animation> ().playing);
+		// The next volley is released with its sound too.
+		AudioSource bow = archers[1].GetComponent<AudioSource> ();
+		bow.lastShot = null;
+		Do ("wait 3.2");
+		Assert.Equal ("arrowRelease", bow.lastShot?.name);
 	}
 
 	[Fact]
