@@ -32,7 +32,7 @@ namespace UnityEngine
 		public static List<Touch> touches = new List<Touch> ();
 		public static int touchCount => touches.Count;
 		public static Touch GetTouch (int index) => touches[index];
-		public static bool GetKeyDown (KeyCode key) => keysDown.Contains (key.ToString ());
+		public static bool GetKeyDown (KeyCode key) => GetKeyDown (key.ToString ());
 		public static bool GetKeyUp (KeyCode key) => keysUp.Contains (key.ToString ());
 		public static bool GetKeyDown (string name) => keysDown.Contains (name);
 		public static void Clear () { keysDown.Clear (); keysUp.Clear (); touches.Clear (); }
