@@ -115,7 +115,7 @@ public class MainMenuScript : MonoBehaviour
 	{
 		// weaponselection is static and keeps its value across scene loads, so it is reset here
 		// along with the instance flags.
-		isPlay = (isQuit = (loading = (weaponselection = (showad = false))));
+		isPlay = isQuit = loading = weaponselection = showad = false;
 		levelName = "GamePlay";
 		// Time.timeScale also outlives scene loads. The WaitForSeconds in showAdCoroutine uses
 		// scaled time and would never finish at 0.
@@ -125,7 +125,7 @@ public class MainMenuScript : MonoBehaviour
 		// Looked up once, so creatures spawned later do not follow the sound slider.
 		creaturesobj = GameObject.FindGameObjectsWithTag("creatures");
 		musicObj.GetComponent<AudioSource>().Play();
-		musicCounter = (soundCounter = 0);
+		musicCounter = soundCounter = 0;
 		// With no saved key, volume starts at full (1).
 		if (!PlayerPrefs.HasKey("musicVol"))
 		{
@@ -153,12 +153,12 @@ public class MainMenuScript : MonoBehaviour
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			buttonclickftn();
-			if ((bool)musicSlider)
+			if (musicSlider)
 			{
 				musicSlider.SetActive(false);
 				musicCounter = 0;
 			}
-			if ((bool)soundSlider)
+			if (soundSlider)
 			{
 				soundSlider.SetActive(false);
 				soundCounter = 0;
@@ -248,7 +248,7 @@ public class MainMenuScript : MonoBehaviour
 		musicValue = musicSlider.GetComponent<Slider>().value;
 		soundValue = soundSlider.GetComponent<Slider>().value;
 		musicObj.GetComponent<AudioSource>().volume = musicValue;
-		base.gameObject.GetComponent<AudioSource>().volume = soundValue;
+		gameObject.GetComponent<AudioSource>().volume = soundValue;
 		for (int i = 0; i < creaturesobj.Length; i++)
 		{
 			creaturesobj[i].GetComponent<AudioSource>().volume = soundValue;
@@ -264,22 +264,22 @@ public class MainMenuScript : MonoBehaviour
 		if (PlayerPrefs.GetString("ak47Equip").Equals("true"))
 		{
 			ak47.transform.GetChild(0).GetComponent<Image>().sprite = equippedImage;
-			ak47.transform.GetChild(1).gameObject.SetActive(value: false);
+			ak47.transform.GetChild(1).gameObject.SetActive(false);
 		}
 		else
 		{
 			ak47.transform.GetChild(0).GetComponent<Image>().sprite = watchvideoImage;
-			ak47.transform.GetChild(1).gameObject.SetActive(value: true);
+			ak47.transform.GetChild(1).gameObject.SetActive(true);
 		}
 		if (PlayerPrefs.GetString("mp5Equip").Equals("true"))
 		{
 			mp5.transform.GetChild(0).GetComponent<Image>().sprite = equippedImage;
-			mp5.transform.GetChild(1).gameObject.SetActive(value: false);
+			mp5.transform.GetChild(1).gameObject.SetActive(false);
 		}
 		else
 		{
 			mp5.transform.GetChild(0).GetComponent<Image>().sprite = watchvideoImage;
-			mp5.transform.GetChild(1).gameObject.SetActive(value: true);
+			mp5.transform.GetChild(1).gameObject.SetActive(true);
 		}
 	}
 
@@ -298,12 +298,12 @@ public class MainMenuScript : MonoBehaviour
 		isPlay = true;
 		mainmenuPanel.SetActive(false);
 		splashScreen.SetActive(true);
-		if ((bool)musicSlider)
+		if (musicSlider)
 		{
 			musicSlider.SetActive(false);
 			musicCounter = 0;
 		}
-		if ((bool)soundSlider)
+		if (soundSlider)
 		{
 			soundSlider.SetActive(false);
 			soundCounter = 0;
@@ -489,12 +489,12 @@ public class MainMenuScript : MonoBehaviour
 		Application.OpenURL("https://play.google.com/store/apps/dev?id=DEVELOPER_ID");
 		// Closing the sliders and resetting their counters makes the next music or sound tap open
 		// them again.
-		if ((bool)musicSlider)
+		if (musicSlider)
 		{
 			musicSlider.SetActive(false);
 			musicCounter = 0;
 		}
-		if ((bool)soundSlider)
+		if (soundSlider)
 		{
 			soundSlider.SetActive(false);
 			soundCounter = 0;
@@ -504,12 +504,12 @@ public class MainMenuScript : MonoBehaviour
 	public void sharefunx()
 	{
 		SocialNetworks.ShareURL("Cave Adventure Shooting", "https://play.google.com/store/apps/details?id=APP_PACKAGE_ID");
-		if ((bool)musicSlider)
+		if (musicSlider)
 		{
 			musicSlider.SetActive(false);
 			musicCounter = 0;
 		}
-		if ((bool)soundSlider)
+		if (soundSlider)
 		{
 			soundSlider.SetActive(false);
 			soundCounter = 0;
@@ -522,7 +522,7 @@ public class MainMenuScript : MonoBehaviour
 	/// </summary>
 	public void musicftn()
 	{
-		if ((bool)soundSlider)
+		if (soundSlider)
 		{
 			soundSlider.SetActive(false);
 			soundCounter = 0;
@@ -541,7 +541,7 @@ public class MainMenuScript : MonoBehaviour
 
 	public void soundftn()
 	{
-		if ((bool)musicSlider)
+		if (musicSlider)
 		{
 			musicSlider.SetActive(false);
 			musicCounter = 0;

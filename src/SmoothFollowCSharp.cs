@@ -14,6 +14,6 @@ public class SmoothFollowCSharp : MonoBehaviour
 	/// </summary>
 	private void LateUpdate()
 	{
-		base.transform.position = new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z);
+		transform.position = new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z);
 	}
 }

@@ -29,11 +29,11 @@ public class VideoAd : MonoBehaviour
 	{
 		if (instance != null)
 		{
-			UnityEngine.Object.DestroyImmediate(base.gameObject);
+			DestroyImmediate(gameObject);
 			return;
 		}
 		instance = this;
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		DontDestroyOnLoad(gameObject);
 		HZIncentivizedAd.Fetch();
 		// A completed view sets "GetReward" to "true" for other code to consume. Every result,
 		// complete or not, fetches the next ad.

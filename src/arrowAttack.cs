@@ -17,13 +17,13 @@ public class arrowAttack : MonoBehaviour
 	private void Start()
 	{
 		game_manager = GameObject.Find("gui").GetComponent<GameManager>();
-		hitplayer = (playergethitBool = false);
-		if (base.enabled)
+		hitplayer = playergethitBool = false;
+		if (enabled)
 		{
 			// When enabled, the arrow self-destructs 8 s plus the 2 s destroy delay after spawn.
 			Invoke("destroyArrow", 8f);
 		}
-		audio = base.gameObject.GetComponent<AudioSource>();
+		audio = gameObject.GetComponent<AudioSource>();
 		audio.volume = PlayerPrefs.GetFloat("soundVol");
 	}
 
@@ -64,7 +64,7 @@ public class arrowAttack : MonoBehaviour
 	private void destroyArrow()
 	{
 		Invoke("soundfalse", 2f);
-		UnityEngine.Object.Destroy(base.gameObject, 2f);
+		Destroy(gameObject, 2f);
 	}
 
 	private void soundfalse()

@@ -10,6 +10,6 @@ public class destroyeffect : MonoBehaviour
 
 	private void destroyEffect()
 	{
-		UnityEngine.Object.Destroy(base.gameObject, 0f);
+		Destroy(gameObject, 0f);
 	}
 }

@@ -14,6 +14,6 @@ public class destroyexplosion : MonoBehaviour
 
 	private void destroyme()
 	{
-		explosioneffect.transform.GetChild(0).gameObject.SetActive(value: false);
+		explosioneffect.transform.GetChild(0).gameObject.SetActive(false);
 	}
 }
