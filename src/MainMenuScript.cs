@@ -120,8 +120,8 @@ public class MainMenuScript : MonoBehaviour
 		// Time.timeScale also outlives scene loads. The WaitForSeconds in showAdCoroutine uses
 		// scaled time and would never finish at 0.
 		Time.timeScale = 1f;
-		// -1 is SleepTimeout.NeverSleep, which keeps the screen on while the menu is open.
-		Screen.sleepTimeout = -1;
+		// Keeps the screen on while the menu is open.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		// Looked up once, so creatures spawned later do not follow the sound slider.
 		creaturesobj = GameObject.FindGameObjectsWithTag("creatures");
 		musicObj.GetComponent<AudioSource>().Play();
