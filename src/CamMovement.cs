@@ -116,11 +116,11 @@ public class CamMovement : MonoBehaviour {
         // Moves along the current facing. The yaw steering below turns it toward the waypoint.
         _controller.Move(moveDirection * Time.deltaTime);
 
-        Vector3 direction = Quaternion.LookRotation(target.position - _transform.position).eulerAngles;
-        Vector3 eulerAngleVelocity = _transform.rotation.eulerAngles;
+        Vector3 targetAngles = Quaternion.LookRotation(target.position - _transform.position).eulerAngles;
+        Vector3 currentAngles = _transform.rotation.eulerAngles;
         // Only yaw is smoothed, at up to 200 degrees per second with 0.1 s smoothing. Pitch and
         // roll are kept.
-        _transform.rotation = Quaternion.Euler(eulerAngleVelocity.x, Mathf.SmoothDampAngle(eulerAngleVelocity.y, direction.y, ref velocity, minTime, maxRotSpeed), eulerAngleVelocity.z);
+        _transform.rotation = Quaternion.Euler(currentAngles.x, Mathf.SmoothDampAngle(currentAngles.y, targetAngles.y, ref velocity, minTime, maxRotSpeed), currentAngles.z);
     }
 
     void NextIndex()

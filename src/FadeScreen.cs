@@ -33,7 +33,7 @@ public class FadeScreen : MonoBehaviour
 		gameObject.SetActive(false);
 	}
 
-	void FadeToClear()
+	void FadeToBlack()
 	{
 		GetComponent<GUITexture>().color = Color.Lerp(GetComponent<GUITexture>().color, Color.black, fadeSpeed * Time.deltaTime);
 	}
@@ -47,7 +47,7 @@ public class FadeScreen : MonoBehaviour
 	void StartScene()
 	{
 			// Lerping toward opaque black raises alpha each frame.
-			FadeToClear();
+			FadeToBlack();
 			// At 0.85 the texture jumps to clear. Its alpha of 0 then ends the fade at the next
 			// check.
 			if(GetComponent<GUITexture>().color.a >= 0.85f)
